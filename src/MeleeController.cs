@@ -1,0 +1,18 @@
+using System.Collections;
+using UnityEngine;
+
+public class MeleeController : WeaponController
+{
+    [SerializeField]
+    public float meleeRange;
+
+    protected override IEnumerator Strike()
+    {
+        anim.SetTrigger("Melee");
+        yield return new WaitForSeconds(0.1f);
+        // One hit per call, ignoring bulletAmount, spawned with no rotation rather than bulletPos
+        // rotation.
+        GameObject bullet = (GameObject)Instantiate(GetRandomBullet(), bulletPos.position, Quaternion.identity);
+        BulletMovement bulletMove = bullet.GetComponent<BulletMovement>();
+    }
+}
