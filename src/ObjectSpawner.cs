@@ -85,7 +85,7 @@ public class ObjectSpawner : MonoBehaviour
             return;
         }
 
-        for (int i = 0; i < amountPerWave; i++)
+        for (int i = 0; i < amountPerWave && amountSpawned < totalAmount; i++)
         {
 
             int randomObj = 0;
@@ -95,8 +95,8 @@ public class ObjectSpawner : MonoBehaviour
             GameObject mob = Instantiate(objects[randomObj], (spawnPosition.position + RandomPosition(randomRange)), Quaternion.identity);
             amountSpawned++;
             
-            // An exact match is needed; if amountPerWave does not divide totalAmount evenly, a
-            // wave overshoots, the count never equals the total and the end trigger never fires.
+            // A wave stops at totalAmount, so the count reaches the total exactly and the object
+            // spawned last is the one the end trigger waits for.
             if (amountSpawned == totalAmount)
             {
                 lastMob = mob;

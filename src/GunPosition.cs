@@ -1,0 +1,9 @@
+/// <summary>
+/// Indexes into the hero's muzzle-point arrays.
+/// </summary>
+public enum GunPosition
+{
+    UP,
+    LEVEL,
+    UP_ALONE
+}
