@@ -156,13 +156,16 @@ namespace UnityEngine
                 if (own != null && !own.isTrigger && body.gravityScale > 0 && body.velocity.y <= 0) Land(body, own, bottom, colliders);
             }
 
+            // Each collider's body and box, once per step after the bodies have moved.
+            var boxes = colliders.Select(c => (body: c.Body, min: c.Min, max: c.Max)).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D bodyA = a.Body, bodyB = b.Body;
-                    if (bodyA == bodyB || !Touch(a, b)) continue;
+                    var (bodyA, minA, maxA) = boxes[i];
+                    var (bodyB, minB, maxB) = boxes[j];
+                    if (bodyA == bodyB || !Touch(minA, maxA, minB, maxB)) continue;
                     bool was = touching.Contains((a, b));
                     now.Add((a, b));
                     if (a.isTrigger || b.isTrigger)
@@ -172,7 +175,7 @@ namespace UnityEngine
                         b.gameObject.SendMessage("OnTriggerEnter2D", a);
                         continue;
                     }
-                    var point = new Vector2((Math.Max(a.Min.x, b.Min.x) + Math.Min(a.Max.x, b.Max.x)) / 2, (Math.Max(a.Min.y, b.Min.y) + Math.Min(a.Max.y, b.Max.y)) / 2);
+                    var point = new Vector2((Math.Max(minA.x, minB.x) + Math.Min(maxA.x, maxB.x)) / 2, (Math.Max(minA.y, minB.y) + Math.Min(maxA.y, maxB.y)) / 2);
                     var contacts = new[] { new ContactPoint2D { point = point } };
                     string message = was ? "OnCollisionStay2D" : "OnCollisionEnter2D";
                     a.gameObject.SendMessage(message, new Collision2D { gameObject = b.gameObject, contacts = contacts });
@@ -181,10 +184,10 @@ namespace UnityEngine
             touching = now;
         }
 
-        static bool Touch(Collider2D a, Collider2D b)
+        static bool Touch(Vector2 minA, Vector2 maxA, Vector2 minB, Vector2 maxB)
         {
             const float skin = 0.01f;
-            return a.Min.x <= b.Max.x + skin && b.Min.x <= a.Max.x + skin && a.Min.y <= b.Max.y + skin && b.Min.y <= a.Max.y + skin;
+            return minA.x <= maxB.x + skin && minB.x <= maxA.x + skin && minA.y <= maxB.y + skin && minB.y <= maxA.y + skin;
         }
 
         // A falling body that was above a static collider's top last step comes to rest on it.
