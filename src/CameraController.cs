@@ -6,9 +6,10 @@ public class CameraController : MonoBehaviour
 	Transform Player {
 		get {
 			if (player == null) {
-				// The player is looked up lazily and cached. The lookup runs again only after the
-				// player object is destroyed.
-				player = FindObjectOfType<PlayerController> ().transform;
+				// The player is looked up lazily and cached. The lookup runs again while no player
+				// object exists.
+				PlayerController controller = FindObjectOfType<PlayerController> ();
+				player = controller != null ? controller.transform : null;
 			}
 			return player;
 		}
@@ -49,9 +50,7 @@ public class CameraController : MonoBehaviour
 
     void LockToPoint (Transform point) {
         if (point != null) {
-            // This uses fixedDeltaTime even though it runs in Update, so the easing per frame does
-            // not depend on frame rate.
-            transform.position = Vector3.Lerp (transform.position, new Vector3 (point.position.x, point.position.y, transform.position.z), Time.fixedDeltaTime * followSpeed);
+            transform.position = Vector3.Lerp (transform.position, new Vector3 (point.position.x, point.position.y, transform.position.z), Time.deltaTime * followSpeed);
         } else {
             Follow (Player);
         }
@@ -61,9 +60,8 @@ public class CameraController : MonoBehaviour
 	{
 		if (Player != null) {
 			float x = followSpeed;
-			// This condition holds for almost any position when horizontalBorder is non-negative,
-			// so x stays at followSpeed.
-			if (transform.position.x < Player.position.x + horizontalBorder || transform.position.x > Player.position.x - horizontalBorder) {
+			// The camera follows only while it is outside the horizontal border around the player.
+			if (transform.position.x < Player.position.x - horizontalBorder || transform.position.x > Player.position.x + horizontalBorder) {
 				x = followSpeed;
 			} else {
 				x = 0;
@@ -71,7 +69,7 @@ public class CameraController : MonoBehaviour
 
 			// The camera aims at the player shifted by the border offsets and eases a fraction of
 			// the way there each frame.
-			Vector3 desPos = Vector3.Lerp (transform.position, new Vector3 (Player.position.x + horizontalBorder, Player.position.y + verticalBorder, transform.position.z), Time.fixedDeltaTime * x);
+			Vector3 desPos = Vector3.Lerp (transform.position, new Vector3 (Player.position.x + horizontalBorder, Player.position.y + verticalBorder, transform.position.z), Time.deltaTime * x);
 
             // Clamping comes after the easing, so the camera never leaves the level bounds even
             // while catching up.

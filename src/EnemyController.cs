@@ -153,7 +153,7 @@ public class EnemyController : MonoBehaviour, IHarmable
     // Update is called once per frame
     void Update()
     {
-        if (!alive) return;
+        if (!alive || target == null) return;
 
         if (facingPlayer)
         {

@@ -175,9 +175,7 @@ public class PlayerController : MonoBehaviour, IHarmable {
     }
 
     void Move (int speed) {
-        // Uses fixedDeltaTime although called from Update, so speed per frame is fixed and
-        // distance grows with frame rate.
-        transform.Translate (transform.right * speed * Time.fixedDeltaTime * moveSpeed);
+        transform.Translate (transform.right * speed * Time.deltaTime * moveSpeed);
         animLegs.SetBool ("Run", (speed != 0));
     }
 
@@ -255,7 +253,8 @@ public class PlayerController : MonoBehaviour, IHarmable {
 
         gameObject.layer = LayerMask.NameToLayer("Player");
         
-        // Grenades are refilled on every revive.
+        // Health and grenades are refilled on every revive.
+        SetHealth(maxHealth);
         GameManager.Instance.SetBomb(GameManager.Instance.MaxBomb);
         
         animLegs.SetTrigger("Revive");

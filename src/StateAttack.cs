@@ -11,7 +11,7 @@ public class StateAttack : IState
 			LeaveState ();
 			return;
 		}
-		waitForReturnIdle -= Time.fixedDeltaTime;
+		waitForReturnIdle -= Time.deltaTime;
 	}
 
 	public override bool CheckDecision ()

@@ -24,7 +24,7 @@ public class StateChopperMove : IState
             currentMoveDir = -1;
         }
 
-        ownerController.transform.Translate (ownerController.transform.right * moveSpeed * Time.fixedDeltaTime * currentMoveDir);
+        ownerController.transform.Translate (ownerController.transform.right * moveSpeed * Time.deltaTime * currentMoveDir);
 	}
 
 	public override bool CheckDecision ()

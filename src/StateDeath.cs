@@ -14,7 +14,7 @@ public class StateDeath : IState
 		}
 		// The timer is serialized and is never reset, so this state can only run once per
 		// instance.
-		destroyTimer -= Time.fixedDeltaTime;
+		destroyTimer -= Time.deltaTime;
 	}
 
 	public override bool CheckDecision ()

@@ -13,7 +13,7 @@ public class StateIdle : IState
 			LeaveState ();
 			return;
 		}
-		idleDuration -= Time.fixedDeltaTime;
+		idleDuration -= Time.deltaTime;
 	}
 
 	public override bool CheckDecision ()

@@ -14,7 +14,8 @@ public class TowerController : MonoBehaviour
     private Rigidbody2D PlayerRig {
         get {
             if (playerRig == null) {
-                playerRig = FindObjectOfType<PlayerController>().gameObject.GetComponent<Rigidbody2D>();
+                PlayerController controller = FindObjectOfType<PlayerController>();
+                playerRig = controller != null ? controller.gameObject.GetComponent<Rigidbody2D>() : null;
             }
             return playerRig;
         }
@@ -30,6 +31,7 @@ public class TowerController : MonoBehaviour
     }
 
     void Update () {
+        if (PlayerRig == null) return;
 
         // Rising always passes through, even when above the check point.
         if (PlayerRig.velocity.y > 0)

@@ -96,6 +96,8 @@ public class HeroTests : GameTest
         Assert.All(Hero.GetComponentsInChildren<Hitbox>(), h => Assert.True(h.GetComponent<Collider2D>().enabled));
         Do("wait 2.5");
         Assert.Null(Find("Shield"));
+        Player.Damage(0.5f);
+        Assert.True(Player.IsAlive);
     }
 
     [Fact]

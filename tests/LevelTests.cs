@@ -62,6 +62,9 @@ public class LevelTests : GameTest
         Do("wait 5");
         Assert.Equal(0, camera.position.x, 2);
         Assert.Equal(2, camera.position.y, 2);
+        Object.Destroy(Hero);
+        Do("wait 0.04");
+        Assert.Equal(0, camera.position.x, 2);
     }
 
     [Fact]

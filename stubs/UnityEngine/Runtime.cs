@@ -9,6 +9,8 @@ namespace UnityEngine
     {
         public static float time { get { return Engine.time; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
+        // Each frame here is one fixed step long.
+        public static float deltaTime { get { return fixedDeltaTime; } }
     }
 
     public enum KeyCode { Escape, J, K, L, O, F10 }
