@@ -142,6 +142,7 @@ namespace UnityEngine
         {
             float dt = Time.fixedDeltaTime;
             List<Collider2D> colliders = Engine.Find<Collider2D>().Where(c => c.enabled).ToList();
+            List<Collider2D> grounds = colliders.Where(c => !c.isTrigger && c.Body == null).ToList();
             foreach (Rigidbody2D body in Engine.Find<Rigidbody2D>().ToList())
             {
                 body.velocity += (body.force / body.mass + new Vector2(0, -9.81f) * body.gravityScale) * dt;
@@ -153,7 +154,7 @@ namespace UnityEngine
                 float bottom = own == null ? 0 : own.Min.y;
                 t.position += (Vector3)(body.velocity * dt);
                 if (body.angularVelocity != 0) t.rotation = Quaternion.Euler(0, 0, body.angularVelocity * dt) * t.rotation;
-                if (own != null && !own.isTrigger && body.gravityScale > 0 && body.velocity.y <= 0) Land(body, own, bottom, colliders);
+                if (own != null && !own.isTrigger && body.gravityScale > 0 && body.velocity.y <= 0) Land(body, own, bottom, grounds);
             }
 
             // Each collider's body and box, once per step after the bodies have moved.
@@ -191,11 +192,10 @@ namespace UnityEngine
         }
 
         // A falling body that was above a static collider's top last step comes to rest on it.
-        static void Land(Rigidbody2D body, Collider2D own, float bottomBefore, List<Collider2D> colliders)
+        static void Land(Rigidbody2D body, Collider2D own, float bottomBefore, List<Collider2D> grounds)
         {
-            foreach (Collider2D ground in colliders)
+            foreach (Collider2D ground in grounds)
             {
-                if (ground.isTrigger || ground.Body != null) continue;
                 float top = ground.Max.y;
                 if (own.Max.x <= ground.Min.x || ground.Max.x <= own.Min.x || own.Min.y >= top || bottomBefore < top - 0.05f) continue;
                 body.transform.position += new Vector3(0, top - own.Min.y);
