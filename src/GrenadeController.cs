@@ -14,7 +14,7 @@ public class GrenadeController : WeaponController
         {
             anim.SetTrigger("Attack");
             yield return new WaitForSeconds(0.2f);
-            GameObject bullet = (GameObject)Instantiate(bulletPrefab, bulletPos.position, bulletPos.rotation);
+            GameObject bullet = Instantiate(bulletPrefab, bulletPos.position, bulletPos.rotation);
             Rigidbody2D grenadeMove = bullet.GetComponent<Rigidbody2D>();
 
             // Force grows with distance and is capped at 500. Example: 5 units gives 330, and

@@ -27,7 +27,7 @@ public class GunController : WeaponController
         {
             anim.SetTrigger(triggerStr);
             yield return new WaitForSeconds(0.1f);
-            GameObject bullet = (GameObject)Instantiate(bulletPrefab, bulletPos.position, bulletPos.rotation);
+            GameObject bullet = Instantiate(bulletPrefab, bulletPos.position, bulletPos.rotation);
             BulletMovement bulletMove = bullet.GetComponent<BulletMovement>();
             if (bulletMove != null)
             {

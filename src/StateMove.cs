@@ -27,7 +27,7 @@ public class StateMove : IState
 
         // The facing direction times currentMoveDir gives the sign, so -1 walks away from where
         // the owner faces without turning it.
-        ownerController.transform.Translate (ownerController.transform.right * (int)FacingDirection.ToHorizontal(ownerController.facingDirection) * moveSpeed * Time.deltaTime * currentMoveDir);
+        ownerController.transform.Translate (ownerController.transform.right * FacingDirection.ToHorizontal(ownerController.facingDirection) * moveSpeed * Time.deltaTime * currentMoveDir);
 
 		moveDuration -= Time.deltaTime;
 	}
