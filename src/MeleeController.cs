@@ -12,7 +12,6 @@ public class MeleeController : WeaponController
         yield return new WaitForSeconds(0.1f);
         // One hit per call, ignoring bulletAmount, spawned with no rotation rather than bulletPos
         // rotation.
-        GameObject bullet = Instantiate(GetRandomBullet(), bulletPos.position, Quaternion.identity);
-        BulletMovement bulletMove = bullet.GetComponent<BulletMovement>();
+        Instantiate(GetRandomBullet(), bulletPos.position, Quaternion.identity);
     }
 }

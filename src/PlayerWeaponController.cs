@@ -208,9 +208,7 @@ public class PlayerWeaponController : MonoBehaviour
 
         lastShoot = Time.time;
 
-        GameObject bulletObject = Instantiate(bulletPrefab, bulletPosition.position, bulletPosition.rotation);
-
-        BulletMovement bullet = bulletObject.GetComponent<BulletMovement>();
+        Instantiate(bulletPrefab, bulletPosition.position, bulletPosition.rotation);
 
         if (muzzleEffect != null)
         {
