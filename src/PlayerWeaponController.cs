@@ -180,9 +180,7 @@ public class PlayerWeaponController : MonoBehaviour
 
         player.animBody.SetInteger( "GunPos", gunPosIdx);
         
-        Transform bulletPosition = bulletPositions[gunPosIdx];
-
-        return bulletPosition;
+        return bulletPositions[gunPosIdx];
     }
     
 
